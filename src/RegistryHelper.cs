@@ -1,0 +1,116 @@
+using Microsoft.Win32;
+using System;
+using System.Data;
+
+/// <summary>
+/// Static helpers for values under a subkey of HKEY_CURRENT_USER. Every failure is written to the
+/// console and swallowed, never thrown.
+/// </summary>
+public sealed class RegistryHelper
+{
+	#region Constructor
+
+	public RegistryHelper()
+	{
+	}
+
+	#endregion
+
+	#region Public Methods
+
+	public static void SetRegistryValue(string strKeyValue, string objValue)
+	{		
+		try
+		{
+			RegistryKey rkApps = Registry.CurrentUser;
+			// OpenSubKey returns null when the key is absent. The call after it then throws into
+			// the catch, so nothing is written.
+			RegistryKey ParentKey = rkApps.OpenSubKey(StringLookup.ta(1735219793), true);
+			// CreateSubKey opens the child key if it already exists, so repeated calls reuse it.
+			RegistryKey childKey = ParentKey.CreateSubKey(StringLookup.ta(1735219744));
+			childKey.SetValue(strKeyValue, objValue);
+		
+			}
+		catch (Exception excep)
+        {
+			Console.WriteLine(excep.Message);
+        }
+    }
+
+    public static void UpdateRegistryValue(string strKeyValue, string objValue)
+    {
+        try
+        {
+            RegistryKey rkApps = Registry.CurrentUser;
+            RegistryKey ParentKey = rkApps.OpenSubKey(StringLookup.ta(1735219760), true);
+            ParentKey.SetValue(strKeyValue, objValue);
+            
+        }
+        catch (Exception excep)
+        {
+            Console.WriteLine(excep.Message);
+        }
+    }
+
+    /// <summary>
+    /// Returns false when the name is absent and also when either key cannot be opened. The name
+    /// match is exact and case-sensitive.
+    /// </summary>
+    public static bool RegistryValueExists(string strKeyValue)
+	{
+		bool lstate;
+		string [] strName;
+		RegistryKey rkApps,rPrtnKey,rChldKey;
+		try
+		{
+
+			lstate=false;
+			rkApps=Registry.CurrentUser;
+			rPrtnKey=rkApps.OpenSubKey(StringLookup.ta(1735219793),true);
+			rChldKey=rPrtnKey.OpenSubKey(StringLookup.ta(1735219744),true);
+			strName=rChldKey.GetValueNames();
+			foreach(string var in strName)
+			{
+				if(var==(strKeyValue))
+				{
+					lstate=true;
+					break;
+				}
+			}
+            return (lstate);
+		}
+		catch(Exception excep)
+		{
+			Console.WriteLine(excep.Message);
+			return (false);
+		}
+	}
+
+    /// <summary>
+    /// Returns an empty string when the value is missing or any read fails.
+    /// </summary>
+    public static string GetRegistryValue(string strKeyValue)
+	{
+		string strVal=string.Empty;
+		try
+		{
+			if (RegistryValueExists(strKeyValue))
+			{
+				RegistryKey rkApps=Registry.CurrentUser;
+				RegistryKey rChldKey=rkApps.OpenSubKey(StringLookup.ta(1735219760),true);
+				// The cast throws for a non-string value, and the catch then returns the empty
+				// string.
+				string strTest=(string) rChldKey.GetValue(strKeyValue);				
+				strVal=strTest;
+			}
+			return (strVal);
+		}
+		catch(Exception excep)
+		{
+			Console.WriteLine(excep.Message);
+			return (strVal);
+		}
+	}
+
+    #endregion
+}
