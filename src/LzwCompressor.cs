@@ -174,7 +174,7 @@ public sealed class LzwCompressor
     }
     --remaining;
     int next = currentPixel + 1;
-    if (next < pixels.GetUpperBound(0))
+    if (next <= pixels.Length)
     {
       byte value = (pixels[currentPixel++]);
       return value & 0xff;

@@ -23,9 +23,8 @@ public sealed class RegistryHelper
 		try
 		{
 			RegistryKey rkApps = Registry.CurrentUser;
-			// OpenSubKey returns null when the key is absent. The call after it then throws into
-			// the catch, so nothing is written.
-			RegistryKey ParentKey = rkApps.OpenSubKey(StringLookup.ta(1735219793), true);
+			// CreateSubKey also creates the parent key when it is absent.
+			RegistryKey ParentKey = rkApps.CreateSubKey(StringLookup.ta(1735219793));
 			// CreateSubKey opens the child key if it already exists, so repeated calls reuse it.
 			RegistryKey childKey = ParentKey.CreateSubKey(StringLookup.ta(1735219744));
 			childKey.SetValue(strKeyValue, objValue);
@@ -42,7 +41,7 @@ public sealed class RegistryHelper
         try
         {
             RegistryKey rkApps = Registry.CurrentUser;
-            RegistryKey ParentKey = rkApps.OpenSubKey(StringLookup.ta(1735219760), true);
+            RegistryKey ParentKey = rkApps.OpenSubKey(StringLookup.ta(1735219793), true).OpenSubKey(StringLookup.ta(1735219744), true);
             ParentKey.SetValue(strKeyValue, objValue);
             
         }
@@ -97,7 +96,7 @@ public sealed class RegistryHelper
 			if (RegistryValueExists(strKeyValue))
 			{
 				RegistryKey rkApps=Registry.CurrentUser;
-				RegistryKey rChldKey=rkApps.OpenSubKey(StringLookup.ta(1735219760),true);
+				RegistryKey rChldKey=rkApps.OpenSubKey(StringLookup.ta(1735219793),true).OpenSubKey(StringLookup.ta(1735219744),true);
 				// The cast throws for a non-string value, and the catch then returns the empty
 				// string.
 				string strTest=(string) rChldKey.GetValue(strKeyValue);				
