@@ -17,8 +17,10 @@ public sealed class CryptoHelper2
     int key_length = 13;
     byte[] value = new byte[key_length];
     // Byte配列を暗号化された乱数のシーケンスで埋める
-    RNGCryptoServiceProvider rng = new RNGCryptoServiceProvider();
-    rng.GetBytes(value);
+    using (RNGCryptoServiceProvider rng = new RNGCryptoServiceProvider())
+    {
+      rng.GetBytes(value);
+    }
     return value;
   }
 
@@ -210,11 +212,16 @@ public sealed class CryptoHelper2
     {
       int size = Marshal.SizeOf(type);
       IntPtr intPtr = Marshal.AllocHGlobal(size);
-      Marshal.Copy(buffer, 0, intPtr, size);
-      object value = Marshal.PtrToStructure(intPtr, type);
-
-      Marshal.FreeHGlobal(intPtr);
-      return value;
+      try
+      {
+        Marshal.Copy(buffer, 0, intPtr, size);
+        object value = Marshal.PtrToStructure(intPtr, type);
+        return value;
+      }
+      finally
+      {
+        Marshal.FreeHGlobal(intPtr);
+      }
     }
     catch (Exception exobj)
     {

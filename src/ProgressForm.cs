@@ -137,11 +137,15 @@ public sealed class ProgressForm : Form
     /// </summary>
     private Image GetImage(string _str)
     {
-        Image i = Image.FromFile(_str);
-        Bitmap outputIMage = new Bitmap(intWidth, intHeight);
-        Graphics gEdit = Graphics.FromImage(outputIMage);
-        gEdit.DrawImage(i, new Rectangle(0, 0, outputIMage.Width, outputIMage.Height), new Rectangle(0, 0, i.Width, i.Height), GraphicsUnit.Pixel);
-        return outputIMage;
+        using (Image i = Image.FromFile(_str))
+        {
+            Bitmap outputIMage = new Bitmap(intWidth, intHeight);
+            using (Graphics gEdit = Graphics.FromImage(outputIMage))
+            {
+                gEdit.DrawImage(i, new Rectangle(0, 0, outputIMage.Width, outputIMage.Height), new Rectangle(0, 0, i.Width, i.Height), GraphicsUnit.Pixel);
+            }
+            return outputIMage;
+        }
     }
 
     private void GenerateAnimation()
@@ -164,8 +168,10 @@ public sealed class ProgressForm : Form
         {
             try
             {
-                Image img = GetImage((string)arlscreensavers[i]);
-                oGifEncoder.fg(img);
+                using (Image img = GetImage((string)arlscreensavers[i]))
+                {
+                    oGifEncoder.fg(img);
+                }
                 progress_gen.Value += 1;
                 progress_gen.Invalidate();
                 // This runs on the UI thread, and the pause adds 50 ms per frame: 20 frames add 1

@@ -24,10 +24,12 @@ public sealed class RegistryHelper
 		{
 			RegistryKey rkApps = Registry.CurrentUser;
 			// CreateSubKey also creates the parent key when it is absent.
-			RegistryKey ParentKey = rkApps.CreateSubKey(StringLookup.ta(1735219793));
+			using (RegistryKey ParentKey = rkApps.CreateSubKey(StringLookup.ta(1735219793)))
 			// CreateSubKey opens the child key if it already exists, so repeated calls reuse it.
-			RegistryKey childKey = ParentKey.CreateSubKey(StringLookup.ta(1735219744));
-			childKey.SetValue(strKeyValue, objValue);
+			using (RegistryKey childKey = ParentKey.CreateSubKey(StringLookup.ta(1735219744)))
+			{
+				childKey.SetValue(strKeyValue, objValue);
+			}
 		
 			}
 		catch (Exception excep)
@@ -65,9 +67,11 @@ public sealed class RegistryHelper
 
 			lstate=false;
 			rkApps=Registry.CurrentUser;
-			rPrtnKey=rkApps.OpenSubKey(StringLookup.ta(1735219793),true);
-			rChldKey=rPrtnKey.OpenSubKey(StringLookup.ta(1735219744),true);
-			strName=rChldKey.GetValueNames();
+			using (rPrtnKey=rkApps.OpenSubKey(StringLookup.ta(1735219793),true))
+			using (rChldKey=rPrtnKey.OpenSubKey(StringLookup.ta(1735219744),true))
+			{
+				strName=rChldKey.GetValueNames();
+			}
 			foreach(string var in strName)
 			{
 				if(var==(strKeyValue))
@@ -96,11 +100,14 @@ public sealed class RegistryHelper
 			if (RegistryValueExists(strKeyValue))
 			{
 				RegistryKey rkApps=Registry.CurrentUser;
-				RegistryKey rChldKey=rkApps.OpenSubKey(StringLookup.ta(1735219793),true).OpenSubKey(StringLookup.ta(1735219744),true);
-				// The cast throws for a non-string value, and the catch then returns the empty
-				// string.
-				string strTest=(string) rChldKey.GetValue(strKeyValue);				
-				strVal=strTest;
+				using (RegistryKey rPrtnKey=rkApps.OpenSubKey(StringLookup.ta(1735219793),true))
+				using (RegistryKey rChldKey=rPrtnKey.OpenSubKey(StringLookup.ta(1735219744),true))
+				{
+					// The cast throws for a non-string value, and the catch then returns the empty
+					// string.
+					string strTest=(string) rChldKey.GetValue(strKeyValue);				
+					strVal=strTest;
+				}
 			}
 			return (strVal);
 		}

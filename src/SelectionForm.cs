@@ -107,11 +107,11 @@ public sealed class SelectionForm : Form
 
             // Erases the last outline in the background colour, then draws the new one dotted in
             // blue.
-            this.g.DrawRectangle(this.penYellow2, this.StartPoint.X, this.StartPoint.Y, this.LastPoint.X - this.StartPoint.X, this.LastPoint.Y - this.StartPoint.Y);
+            this.g.DrawRectangle(this.penYellow2, Math.Min(this.StartPoint.X, this.LastPoint.X), Math.Min(this.StartPoint.Y, this.LastPoint.Y), Math.Abs(this.LastPoint.X - this.StartPoint.X), Math.Abs(this.LastPoint.Y - this.StartPoint.Y));
 
             this.LastPoint = new Point(Cursor.Position.X, Cursor.Position.Y);
 
-            this.g.DrawRectangle(this.penBlue1, this.StartPoint.X, this.StartPoint.Y, Cursor.Position.X - StartPoint.X, Cursor.Position.Y - StartPoint.Y);
+            this.g.DrawRectangle(this.penBlue1, Math.Min(StartPoint.X, Cursor.Position.X), Math.Min(StartPoint.Y, Cursor.Position.Y), Math.Abs(Cursor.Position.X - StartPoint.X), Math.Abs(Cursor.Position.Y - StartPoint.Y));
 
             this.CurrentPoint = new Point(Cursor.Position.X, Cursor.Position.Y);
         }
@@ -119,10 +119,9 @@ public sealed class SelectionForm : Form
 
     private void ScreenCaptures()
     {
-        Point srcLoc = new Point(StartPoint.X, StartPoint.Y);
-        // Width and height are positive only when the drag ends below and to the right of the
-        // start.
-        Rectangle s = new Rectangle(StartPoint.X, StartPoint.Y, CurrentPoint.X - StartPoint.X, CurrentPoint.Y - StartPoint.Y);
+        // The region spans the press and release points, whichever way the drag went.
+        Point srcLoc = new Point(Math.Min(StartPoint.X, EndPoint.X), Math.Min(StartPoint.Y, EndPoint.Y));
+        Rectangle s = new Rectangle(srcLoc.X, srcLoc.Y, Math.Abs(EndPoint.X - StartPoint.X), Math.Abs(EndPoint.Y - StartPoint.Y));
 
 
         // Nearly invisible so the overlay barely shows in captured frames. The form closes
@@ -132,7 +131,9 @@ public sealed class SelectionForm : Form
         
         ImageList.Clear();
 
-        ImageList = ScreenCapture.CaptureScreenSequence(srcLoc, Point.Empty, s, FrameDelay, FrameCount);
+        // A click without a drag selects no area, so no frames are captured.
+        if (s.Width > 0 && s.Height > 0)
+            ImageList = ScreenCapture.CaptureScreenSequence(srcLoc, Point.Empty, s, FrameDelay, FrameCount);
         this.Cursor = Cursors.Arrow;
     }
 
@@ -146,6 +147,12 @@ public sealed class SelectionForm : Form
         if (disposing && (components != null))
         {
             components.Dispose();
+        }
+        if (disposing)
+        {
+            g.Dispose();
+            penBlue1.Dispose();
+            penYellow2.Dispose();
         }
         base.Dispose(disposing);
     }

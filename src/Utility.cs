@@ -57,8 +57,7 @@ public sealed class XmlFileHelper
     }
 
     /// <summary>
-    /// Returns null when the file is absent or its first table has no rows. Errors from ReadXml are
-    /// ignored here.
+    /// Returns null when the file is absent or cannot be read, or its first table has no rows.
     /// </summary>
     public DataSet ReadXmlDataSet(string strXMLPath)
     {
@@ -72,6 +71,7 @@ public sealed class XmlFileHelper
             }
             catch (Exception)
             {
+                pdsData = null;
             }
         }
         else
@@ -359,8 +359,10 @@ internal sealed class ScreenCapture
         for (int i = 0; i < num_of_screenshots; ++i)
         {
             Bitmap bmp = new Bitmap(s.Width, s.Height);
-            Graphics g = Graphics.FromImage(bmp);
-            g.CopyFromScreen(sourceLoc, destinationLoc, s.Size);
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                g.CopyFromScreen(sourceLoc, destinationLoc, s.Size);
+            }
 
             System.Drawing.Image image = (System.Drawing.Image)bmp;
             Images.Add(image);

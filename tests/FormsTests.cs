@@ -48,8 +48,14 @@ public class FormsTests
             }
         };
         timer.Start();
-        action();
-        timer.Stop();
+        try
+        {
+            action();
+        }
+        finally
+        {
+            timer.Stop();
+        }
         return shown;
     }
 
@@ -108,20 +114,30 @@ public class FormsTests
         }
     }
 
-    [Fact]
-    public void DraggingARegionCapturesFramesAndTheViewerStepsThroughThem()
+    // Presses at from, moves to to when they differ, releases there, and returns the viewer it opened.
+    static ImageViewerForm Drag(Point from, Point to)
     {
         var viewer = new ImageViewerForm();
         using (var selection = new SelectionForm { FrameDelay = 0, FrameCount = 3 })
         {
             selection.SetResultForm(viewer);
             selection.Show();
-            Cursor.Position = new Point(10, 20);
-            Raise(selection, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 20, 0));
-            Cursor.Position = new Point(50, 50);
-            Raise(selection, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 50, 50, 0));
-            Assert.Same(viewer, CloseNewWindow(() => Raise(selection, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 50, 50, 0))));
+            Cursor.Position = from;
+            Raise(selection, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, from.X, from.Y, 0));
+            if (to != from)
+            {
+                Cursor.Position = to;
+                Raise(selection, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, to.X, to.Y, 0));
+            }
+            Assert.Same(viewer, CloseNewWindow(() => Raise(selection, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, to.X, to.Y, 0))));
         }
+        return viewer;
+    }
+
+    [Fact]
+    public void DraggingARegionCapturesFramesAndTheViewerStepsThroughThem()
+    {
+        var viewer = Drag(new Point(10, 20), new Point(50, 50));
         var picture = viewer.Controls.OfType<PictureBox>().Single();
         var track = viewer.Controls.OfType<TrackBar>().Single();
         Assert.Equal(2, track.Maximum);
@@ -133,6 +149,10 @@ public class FormsTests
 
         viewer.LoadImages(new ArrayList());
         Assert.Null(picture.Image);
+
+        // A drag up and to the left captures the same region; a click captures nothing.
+        Assert.Equal(new Size(40, 30), Drag(new Point(50, 50), new Point(10, 20)).Controls.OfType<PictureBox>().Single().Image.Size);
+        Assert.Null(Drag(new Point(30, 30), new Point(30, 30)).Controls.OfType<PictureBox>().Single().Image);
     }
 
     [Fact]
