@@ -5,8 +5,9 @@ using System.IO;
 using System.Runtime.InteropServices;
 
 /// <summary>
-/// Writes an animated GIF89a file: fg(path) starts it, fg(ms) sets the frame delay, fi(n) the
-/// repeat count (0 loops for ever), fg(image) adds a frame and fg() finishes the file.
+/// Writes an animated GIF89a file: Start(path) starts it, SetDelay(ms) sets the frame delay,
+/// SetRepeat(n) the repeat count (0 loops for ever), AddFrame(image) adds a frame and Finish()
+/// finishes the file.
 /// </summary>
 public sealed class GifEncoder
 {
@@ -19,24 +20,24 @@ public sealed class GifEncoder
   {
   }
 
-  public void fg(string path)
+  public void Start(string path)
   {
     output = new FileStream(path, FileMode.Create, FileAccess.Write);
     firstFrame = true;
   }
 
   // The delay in milliseconds; GIF counts it in hundredths of a second.
-  public void fg(int milliseconds)
+  public void SetDelay(int milliseconds)
   {
     delay = milliseconds / 10;
   }
 
-  public void fi(int count)
+  public void SetRepeat(int count)
   {
     repeat = count;
   }
 
-  public void fg(Image image)
+  public void AddFrame(Image image)
   {
     int width = image.Width;
     int height = image.Height;
@@ -81,7 +82,7 @@ public sealed class GifEncoder
     new LzwCompressor(width, height, GetIndexedPixels(image), 8).Compress(output);
   }
 
-  public void fg()
+  public void Finish()
   {
     output.WriteByte(0x3B);
     output.Close();

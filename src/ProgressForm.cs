@@ -158,9 +158,9 @@ public sealed class ProgressForm : Form
            + StringLookup.ta(1735219541);
 
         GifEncoder oGifEncoder = new GifEncoder();
-        oGifEncoder.fg(strFilearth);
-        oGifEncoder.fg(intResolution);
-        oGifEncoder.fi(0);
+        oGifEncoder.Start(strFilearth);
+        oGifEncoder.SetDelay(intResolution);
+        oGifEncoder.SetRepeat(0);
         // A frame that fails is skipped and does not advance the bar, so the bar may stop short of
         // Maximum.
         progress_gen.Maximum = arlscreensavers.Count;
@@ -170,7 +170,7 @@ public sealed class ProgressForm : Form
             {
                 using (Image img = GetImage((string)arlscreensavers[i]))
                 {
-                    oGifEncoder.fg(img);
+                    oGifEncoder.AddFrame(img);
                 }
                 progress_gen.Value += 1;
                 progress_gen.Invalidate();
@@ -183,7 +183,7 @@ public sealed class ProgressForm : Form
                 ex.ToString();
             }//End try-catch
         }
-        oGifEncoder.fg();
+        oGifEncoder.Finish();
     }
 
     private void ProgressForm_Load(object sender, EventArgs e)
