@@ -18,11 +18,11 @@ public sealed class ProgressForm : Form
     private System.Windows.Forms.Timer tmrdelay;
     private int intWidth;
     private int intHeight;
-    private int intResolution;
-    private ArrayList arlscreensavers = new ArrayList();
-    string strStarUprootDir = string.Empty;
+    private int intDelay;
+    private ArrayList arlImageFiles = new ArrayList();
+    string strRootDir = string.Empty;
 
-    string strFilearth = string.Empty;
+    string strFilePath = string.Empty;
 
     public ProgressForm()
     {
@@ -84,33 +84,33 @@ public sealed class ProgressForm : Form
     }
 
     /// <summary>
-    /// Must be called before the form loads. arlss holds file paths, and the first one names the
-    /// output.
+    /// Must be called before the form loads. arlImageFiles holds file paths, and the first one
+    /// names the output.
     /// </summary>
-    public void SetImages(int inWidth, int intHeight, int intResol, ArrayList arlss)
+    public void SetImages(int intWidth, int intHeight, int intDelay, ArrayList arlImageFiles)
     {
-        this.intWidth = inWidth;
+        this.intWidth = intWidth;
         this.intHeight = intHeight;
-        this.intResolution = intResol;
-        this.arlscreensavers = arlss;
+        this.intDelay = intDelay;
+        this.arlImageFiles = arlImageFiles;
     }
 
     /// <summary>
-    /// Errors are swallowed, so strStarUprootDir can be set while the directory does not exist.
+    /// Errors are swallowed, so strRootDir can be set while the directory does not exist.
     /// </summary>
     private void CreateRoot(string name)
     {
         try
         {
-            strStarUprootDir = StringLookup.ta(1735219488) + Path.DirectorySeparatorChar + name;
+            strRootDir = StringLookup.ta(1735219488) + Path.DirectorySeparatorChar + name;
 
-            if (!Directory.Exists(strStarUprootDir))
-                Directory.CreateDirectory(strStarUprootDir);
+            if (!Directory.Exists(strRootDir))
+                Directory.CreateDirectory(strRootDir);
 
             //Make the directory normal and writeable
-            if (Directory.Exists(strStarUprootDir))
+            if (Directory.Exists(strRootDir))
             {
-                DirectoryInfo dirInfo = new DirectoryInfo(strStarUprootDir);
+                DirectoryInfo dirInfo = new DirectoryInfo(strRootDir);
                 // Clears read-only and similar attributes so the output can be written.
                 dirInfo.Attributes = FileAttributes.Normal;
             }
@@ -126,7 +126,7 @@ public sealed class ProgressForm : Form
         ProcessStartInfo oProStartInfo = new ProcessStartInfo();
         oProStartInfo.FileName = "Rundll32.exe";
         // Opens the shell's "Open with" dialog for the generated file.
-        oProStartInfo.Arguments = "Shell32.dll, OpenAs_RunDLL " + strFilearth ;
+        oProStartInfo.Arguments = "Shell32.dll, OpenAs_RunDLL " + strFilePath ;
         oProStartInfo.WindowStyle = ProcessWindowStyle.Maximized;
         Process.Start(oProStartInfo);
         Close();
@@ -135,40 +135,40 @@ public sealed class ProgressForm : Form
     /// <summary>
     /// Stretches the file to intWidth x intHeight. For example, 1920x1080 is drawn into 480x270.
     /// </summary>
-    private Image GetImage(string _str)
+    private Image GetImage(string strFile)
     {
-        using (Image i = Image.FromFile(_str))
+        using (Image i = Image.FromFile(strFile))
         {
-            Bitmap outputIMage = new Bitmap(intWidth, intHeight);
-            using (Graphics gEdit = Graphics.FromImage(outputIMage))
+            Bitmap outputImage = new Bitmap(intWidth, intHeight);
+            using (Graphics gEdit = Graphics.FromImage(outputImage))
             {
-                gEdit.DrawImage(i, new Rectangle(0, 0, outputIMage.Width, outputIMage.Height), new Rectangle(0, 0, i.Width, i.Height), GraphicsUnit.Pixel);
+                gEdit.DrawImage(i, new Rectangle(0, 0, outputImage.Width, outputImage.Height), new Rectangle(0, 0, i.Width, i.Height), GraphicsUnit.Pixel);
             }
-            return outputIMage;
+            return outputImage;
         }
     }
 
     private void GenerateAnimation()
     {
         // The output is named after the first input file, so an empty list throws here.
-        strFilearth =
-           strStarUprootDir
+        strFilePath =
+           strRootDir
            + Path.DirectorySeparatorChar
-           + Path.GetFileNameWithoutExtension((string)arlscreensavers[0])
+           + Path.GetFileNameWithoutExtension((string)arlImageFiles[0])
            + StringLookup.ta(1735219541);
 
         GifEncoder oGifEncoder = new GifEncoder();
-        oGifEncoder.Start(strFilearth);
-        oGifEncoder.SetDelay(intResolution);
+        oGifEncoder.Start(strFilePath);
+        oGifEncoder.SetDelay(intDelay);
         oGifEncoder.SetRepeat(0);
         // A frame that fails is skipped and does not advance the bar, so the bar may stop short of
         // Maximum.
-        progress_gen.Maximum = arlscreensavers.Count;
-        for (int i = 0; i < arlscreensavers.Count; i++)
+        progress_gen.Maximum = arlImageFiles.Count;
+        for (int i = 0; i < arlImageFiles.Count; i++)
         {
             try
             {
-                using (Image img = GetImage((string)arlscreensavers[i]))
+                using (Image img = GetImage((string)arlImageFiles[i]))
                 {
                     oGifEncoder.AddFrame(img);
                 }
