@@ -8,10 +8,10 @@ public sealed class SizeDialog : Form
   /// </summary>
   private System.ComponentModel.IContainer components = null;
   private Label label1 = null;
-  private NumericUpDown numericMargin = null;
+  private NumericUpDown numericFrameDelay = null;
   private Label label2 = null;
   private Label label3 = null;
-  private NumericUpDown numericStayMinutes = null;
+  private NumericUpDown numericFrameCount = null;
   private Button buttonCancel;
   private Button buttonOK;
   public new int Width = 10;
@@ -47,14 +47,14 @@ public sealed class SizeDialog : Form
   {
     System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SizeDialog));
     this.label1 = new Label();
-    this.numericMargin = new NumericUpDown();
+    this.numericFrameDelay = new NumericUpDown();
     this.label2 = new Label();
     this.label3 = new Label();
-    this.numericStayMinutes = new NumericUpDown();
+    this.numericFrameCount = new NumericUpDown();
     this.buttonCancel = new Button();
     this.buttonOK = new Button();
-    ((System.ComponentModel.ISupportInitialize)(this.numericMargin)).BeginInit();
-    ((System.ComponentModel.ISupportInitialize)(this.numericStayMinutes)).BeginInit();
+    ((System.ComponentModel.ISupportInitialize)(this.numericFrameDelay)).BeginInit();
+    ((System.ComponentModel.ISupportInitialize)(this.numericFrameCount)).BeginInit();
     this.SuspendLayout();
     // 
     // label1
@@ -67,15 +67,15 @@ public sealed class SizeDialog : Form
     this.label1.TabIndex = 5;
     this.label1.Text = StringLookup.ta(1735220809);
     // 
-    // numericMargin
+    // numericFrameDelay
     // 
-    this.numericMargin.Font = new System.Drawing.Font(StringLookup.ta(1735218573), 9F);
-    this.numericMargin.Location = new System.Drawing.Point(12, 42);
-    this.numericMargin.Margin = new Padding(3,4,3,4);
-    this.numericMargin.Name = StringLookup.ta(1735220836);
-    this.numericMargin.Size = new System.Drawing.Size(72, 23);
-    this.numericMargin.TabIndex = 4;
-    this.numericMargin.Value = new decimal(new int[] { 3, 0, 0, 0 });
+    this.numericFrameDelay.Font = new System.Drawing.Font(StringLookup.ta(1735218573), 9F);
+    this.numericFrameDelay.Location = new System.Drawing.Point(12, 42);
+    this.numericFrameDelay.Margin = new Padding(3,4,3,4);
+    this.numericFrameDelay.Name = StringLookup.ta(1735220836);
+    this.numericFrameDelay.Size = new System.Drawing.Size(72, 23);
+    this.numericFrameDelay.TabIndex = 4;
+    this.numericFrameDelay.Value = new decimal(new int[] { 3, 0, 0, 0 });
     // 
     // label2
     // 
@@ -97,15 +97,15 @@ public sealed class SizeDialog : Form
     this.label3.TabIndex = 7;
     this.label3.Text = StringLookup.ta(1735219969);
     // 
-    // numericStayMinutes
+    // numericFrameCount
     // 
-    this.numericStayMinutes.Font = new System.Drawing.Font(StringLookup.ta(1735218573), 9F);
-    this.numericStayMinutes.Location = new System.Drawing.Point(15, 117);
-    this.numericStayMinutes.Margin = new Padding(3,4,3,4);
-    this.numericStayMinutes.Name = StringLookup.ta(1735220750);
-    this.numericStayMinutes.Size = new System.Drawing.Size(72, 23);
-    this.numericStayMinutes.TabIndex = 8;
-    this.numericStayMinutes.Value = new decimal(new int[] { 5, 0, 0, 0 });
+    this.numericFrameCount.Font = new System.Drawing.Font(StringLookup.ta(1735218573), 9F);
+    this.numericFrameCount.Location = new System.Drawing.Point(15, 117);
+    this.numericFrameCount.Margin = new Padding(3,4,3,4);
+    this.numericFrameCount.Name = StringLookup.ta(1735220750);
+    this.numericFrameCount.Size = new System.Drawing.Size(72, 23);
+    this.numericFrameCount.TabIndex = 8;
+    this.numericFrameCount.Value = new decimal(new int[] { 5, 0, 0, 0 });
     // 
     // buttonCancel
     // 
@@ -144,18 +144,18 @@ public sealed class SizeDialog : Form
     this.ClientSize = new System.Drawing.Size(284, 262);
     this.Controls.Add(this.buttonCancel);
     this.Controls.Add(this.buttonOK);
-    this.Controls.Add(this.numericStayMinutes);
+    this.Controls.Add(this.numericFrameCount);
     this.Controls.Add(this.label3);
     this.Controls.Add(this.label1);
-    this.Controls.Add(this.numericMargin);
+    this.Controls.Add(this.numericFrameDelay);
     this.Controls.Add(this.label2);
     this.Icon = (System.Drawing.Icon)(resources.GetObject(StringLookup.ta(1735219054)));
     this.MaximizeBox = false;
     this.Name = StringLookup.ta(1735219964);
     this.Text = StringLookup.ta(1735219019);
     this.Load += SizeDialog_Load;
-    ((System.ComponentModel.ISupportInitialize)(this.numericMargin)).EndInit();
-    ((System.ComponentModel.ISupportInitialize)(this.numericStayMinutes)).EndInit();
+    ((System.ComponentModel.ISupportInitialize)(this.numericFrameDelay)).EndInit();
+    ((System.ComponentModel.ISupportInitialize)(this.numericFrameCount)).EndInit();
     this.ResumeLayout(false);
     this.PerformLayout();
 
@@ -169,8 +169,8 @@ public sealed class SizeDialog : Form
 
   private void buttonOK_Click(object sender, EventArgs e)
   {
-    Width = (int)this.numericMargin.Value;
-    Height = (int)this.numericStayMinutes.Value;
+    Width = (int)this.numericFrameDelay.Value;
+    Height = (int)this.numericFrameCount.Value;
     this.DialogResult = DialogResult.OK;
     this.Close();
   }
