@@ -215,8 +215,7 @@ public sealed class CryptoHelper2
       try
       {
         Marshal.Copy(buffer, 0, intPtr, size);
-        object value = Marshal.PtrToStructure(intPtr, type);
-        return value;
+        return Marshal.PtrToStructure(intPtr, type);
       }
       finally
       {

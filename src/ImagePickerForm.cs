@@ -161,7 +161,7 @@ public sealed class ImagePickerForm : Form
   private void ImagePickerForm_DragDrop(object sender, DragEventArgs e)
   {
     string[] files = (string[])e.Data.GetData(DataFormats.FileDrop);
-    string path = files.GetValue(0).ToString();
+    string path = files[0];
     path = path.Trim();
     if (!IsSupportedImage(path))
     {

@@ -105,8 +105,7 @@ public sealed class RegistryHelper
 				{
 					// The cast throws for a non-string value, and the catch then returns the empty
 					// string.
-					string strTest=(string) rChldKey.GetValue(strKeyValue);				
-					strVal=strTest;
+					strVal=(string) rChldKey.GetValue(strKeyValue);
 				}
 			}
 			return (strVal);

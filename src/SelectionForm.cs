@@ -76,7 +76,7 @@ public sealed class SelectionForm : Form
 
         IsSelecting = true;
         // Screen coordinates, the same space CopyFromScreen uses.
-        StartPoint = new Point(Control.MousePosition.X, Control.MousePosition.Y);
+        StartPoint = Control.MousePosition;
 
     }
 
@@ -84,7 +84,7 @@ public sealed class SelectionForm : Form
     {
 
         IsSelecting = false;
-        EndPoint = new Point(Control.MousePosition.X, Control.MousePosition.Y);
+        EndPoint = Control.MousePosition;
 
 
         ScreenCaptures();
@@ -109,11 +109,11 @@ public sealed class SelectionForm : Form
             // blue.
             this.g.DrawRectangle(this.penYellow2, Math.Min(this.StartPoint.X, this.LastPoint.X), Math.Min(this.StartPoint.Y, this.LastPoint.Y), Math.Abs(this.LastPoint.X - this.StartPoint.X), Math.Abs(this.LastPoint.Y - this.StartPoint.Y));
 
-            this.LastPoint = new Point(Cursor.Position.X, Cursor.Position.Y);
+            this.LastPoint = Cursor.Position;
 
             this.g.DrawRectangle(this.penBlue1, Math.Min(StartPoint.X, Cursor.Position.X), Math.Min(StartPoint.Y, Cursor.Position.Y), Math.Abs(Cursor.Position.X - StartPoint.X), Math.Abs(Cursor.Position.Y - StartPoint.Y));
 
-            this.CurrentPoint = new Point(Cursor.Position.X, Cursor.Position.Y);
+            this.CurrentPoint = Cursor.Position;
         }
     }
 

@@ -51,7 +51,6 @@ public sealed class XmlFileHelper
     public string BuildAppFilePath(string strFileName)
     {
         string strPath = string.Empty;
-        Assembly myAssembly = Assembly.GetExecutingAssembly();
         strPath = System.AppDomain.CurrentDomain.BaseDirectory + StringLookup.ta(1735220083) + strFileName;
         return (strPath);
     }
@@ -102,7 +101,7 @@ public sealed class XmlFileHelper
             foreach (XmlNode objXNode in objNl)
             {
                 XmlElement objXEle = (XmlElement)objXNode;
-                htValues.Add(objXEle.GetAttribute(StringLookup.ta(1735220033)).ToString(), objXEle.InnerText.Trim());
+                htValues.Add(objXEle.GetAttribute(StringLookup.ta(1735220033)), objXEle.InnerText.Trim());
             }
         }
         catch (Exception)
@@ -290,8 +289,7 @@ public sealed class FileSystemHelper
 
     public static string GetSystemFolderPath()
     {
-        string strDir = (Environment.GetFolderPath(Environment.SpecialFolder.System));
-        return (strDir);
+        return Environment.GetFolderPath(Environment.SpecialFolder.System);
     }
 
     /// <summary>
@@ -364,8 +362,7 @@ internal sealed class ScreenCapture
                 g.CopyFromScreen(sourceLoc, destinationLoc, s.Size);
             }
 
-            System.Drawing.Image image = (System.Drawing.Image)bmp;
-            Images.Add(image);
+            Images.Add(bmp);
 
             System.Threading.Thread.Sleep(time_until_run * 100);
         }
@@ -388,9 +385,7 @@ internal sealed class ScreenCapture
                 {
                     g.CopyFromScreen(sourceLoc, destinationLoc, s.Size);
                 }
-                System.Drawing.Image image = (System.Drawing.Image)bmp;
-                int val = image.Width;
-                images.Add(image);
+                images.Add(bmp);
             }
             System.Threading.Thread.Sleep(time_until_run * 100);
         }
