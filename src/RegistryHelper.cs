@@ -43,8 +43,8 @@ public sealed class RegistryHelper
         try
         {
             RegistryKey rkApps = Registry.CurrentUser;
-            RegistryKey ParentKey = rkApps.OpenSubKey(StringLookup.ta(1735219793), true).OpenSubKey(StringLookup.ta(1735219744), true);
-            ParentKey.SetValue(strKeyValue, objValue);
+            RegistryKey childKey = rkApps.OpenSubKey(StringLookup.ta(1735219793), true).OpenSubKey(StringLookup.ta(1735219744), true);
+            childKey.SetValue(strKeyValue, objValue);
             
         }
         catch (Exception excep)
