@@ -34,7 +34,7 @@ public sealed class SelectionForm : Form
     string strFileName = string.Empty;
     Graphics g;
 
-    private ArrayList ImageList = new ArrayList();
+    private ArrayList Images = new ArrayList();
 
     ImageViewerForm _resultForm;
 
@@ -60,9 +60,9 @@ public sealed class SelectionForm : Form
         return this._resultForm;
     }
 
-    public void SetResultForm(ImageViewerForm t)
+    public void SetResultForm(ImageViewerForm resultForm)
     {
-        this._resultForm = t;
+        this._resultForm = resultForm;
     }
 
     private void Form1_Load(object sender, EventArgs e)
@@ -92,7 +92,7 @@ public sealed class SelectionForm : Form
 
 
         // SetResultForm must be called before the mouse is released, or this call fails.
-        GetResultForm().LoadImages(ImageList);
+        GetResultForm().LoadImages(Images);
         GetResultForm().ShowDialog();
 
         this.DialogResult = DialogResult.OK;
@@ -129,11 +129,11 @@ public sealed class SelectionForm : Form
         this.Opacity = 0.01;
         this.Cursor = Cursors.WaitCursor;
         
-        ImageList.Clear();
+        Images.Clear();
 
         // A click without a drag selects no area, so no frames are captured.
         if (s.Width > 0 && s.Height > 0)
-            ImageList = ScreenCapture.CaptureScreenSequence(srcLoc, Point.Empty, s, FrameDelay, FrameCount);
+            Images = ScreenCapture.CaptureScreenSequence(srcLoc, Point.Empty, s, FrameDelay, FrameCount);
         this.Cursor = Cursors.Arrow;
     }
 
